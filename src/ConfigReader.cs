@@ -39,7 +39,7 @@ public class ConfigReader
     }
     
     /// <summary>
-    /// Read by the bot at start but not stored or used afterwards.
+    /// Read by the bot at start, which posts each one on its own timer.
     /// </summary>
     public List<Notification> ReadNotifications()
     {

@@ -1,10 +1,10 @@
 using System;
+using System.Threading.Tasks;
 using MiniShark_v1._0._0.actions;
 using MiniShark_v1._0._0.commands;
 using MiniShark_v1._0._0.entity;
 using MiniShark_v1._0._0.services;
 using TwitchLib.Client;
-using TwitchLib.Client.Enums;
 using TwitchLib.Client.Events;
 using TwitchLib.Client.Models;
 
@@ -65,5 +65,15 @@ public partial class MiniSharkBot
 
         // Handlers are attached first so events raised during the connect are not missed.
         client.Connect();
+
+        foreach (var notification in notificationsFromConfig)
+            Task.Run(async () =>
+            {
+                while (true)
+                {
+                    await Task.Delay(notification.Timeout * 1000);
+                    client.SendMessage(profile.Channel, $"MiniShark: " + notification.Message);
+                }
+            });
     } 
 }

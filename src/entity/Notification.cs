@@ -1,10 +1,10 @@
 namespace MiniShark_v1._0._0.entity;
 
 /// <summary>
-/// Readonly fields, so Newtonsoft can fill them only through its private member handling.
+/// Message is posted to the profile's channel every Timeout seconds while the bot runs.
 /// </summary>
 public class Notification
 {
-    public readonly string Message;
-    public readonly int Timeout;
+    public string Message;
+    public int Timeout;
 }

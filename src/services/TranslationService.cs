@@ -23,7 +23,7 @@ public class TranslationService : ServiceInterface
                 {
                     // Substring(1) drops the one-character prefix; a message of just that prefix
                     // sends an empty query.
-                    var response = await httpClient.GetAsync("https://translate.googleapis.com/translate_a/" +
+                    var response = await httpClient.GetAsync((Environment.GetEnvironmentVariable("TRANSLATE_API") ?? "https://translate.googleapis.com/translate_a/") +
                                                              $"t?client=gtx&sl=ru&tl=en&dt=t&q={Uri.EscapeDataString(args.ChatMessage.Message.Substring(1))}");
                     // Posts the raw response body as the chat line, unparsed.
                     MiniSharkBot.Client.SendMessage(args.ChatMessage.Channel, await response.Content.ReadAsStringAsync());
