@@ -47,9 +47,18 @@ public class MiniSharkBotTests
             while (true)
             {
                 var context = translate.GetContext();
-                query = context.Request.QueryString["q"];
-                using var response = context.Response;
-                response.OutputStream.Write("[\"hi\"]"u8);
+                if (context.Request.QueryString["q"] == "")
+                {
+                    context.Response.ContentLength64 = 2;
+                    context.Response.OutputStream.Write("["u8);
+                    context.Response.Abort();
+                }
+                else
+                {
+                    query = context.Request.QueryString["q"];
+                    using var response = context.Response;
+                    response.OutputStream.Write("[\"hi\"]"u8);
+                }
             }
         });
 
@@ -112,10 +121,11 @@ public class MiniSharkBotTests
     }
 
     [Fact]
-    public void AMessageStartingWithЙIsTranslated()
+    public void AMessageStartingWithЙIsTranslatedAndAFailedRequestIsSkipped()
     {
+        Send(":viewer!viewer@viewer.tmi.twitch.tv PRIVMSG #chan :й");
         Send(":viewer!viewer@viewer.tmi.twitch.tv PRIVMSG #chan :йпривет");
-        Assert.Equal("PRIVMSG #chan :[\"hi\"]", Next());
+        Assert.Equal("PRIVMSG #chan :hi", Next());
         Assert.Equal("привет", query);
     }
 
@@ -131,5 +141,9 @@ public class MiniSharkBotTests
         connection.Close();
         Accept();
         Assert.Equal(Login, new[] { Next(), Next(), Next(), Next() });
+        Send(":shark!shark@shark.tmi.twitch.tv JOIN #chan");
+        Send(":viewer!viewer@viewer.tmi.twitch.tv PRIVMSG #chan :йпривет");
+        Assert.Equal("PRIVMSG #chan :hi", Next());
+        for (string line; (line = reader.ReadLine()) != "PRIVMSG #chan :MiniShark: notice";) Assert.NotEqual("PRIVMSG #chan :hi", line);
     }
 }

@@ -9,11 +9,16 @@ namespace MiniShark_v1._0._0.actions;
 
 public class OnJoinedChannelAction : AbstractAction
 {
+    private bool servicesStarted;
+
     public void Handle(object sender, OnJoinedChannelArgs args)
     {
         Console.WriteLine($"MiniShark: " + String.Format(Messages.JoinChannel, Profile.Bot, Profile.Channel));
-        // Runs on every join, including after a reconnect, so services are started again each
-        // time.
-        new ConfigReader().ReadServices().Run(Client, Profile);
+        // Services start on the first join only; the client keeps their handlers across reconnects.
+        if (!servicesStarted)
+        {
+            servicesStarted = true;
+            new ConfigReader().ReadServices().Run(Client, Profile);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Net.Http;
+using Newtonsoft.Json;
 using TwitchLib.Client;
 using TwitchLib.Client.Events;
 
@@ -10,11 +11,11 @@ public class TranslationService : ServiceInterface
     public void Run()
     {
         var httpClient = new HttpClient();
-        try
+        // Each call adds another handler, so running this twice makes every message translate
+        // twice.
+        MiniSharkBot.Client.OnMessageReceived += async (sender, args) =>
         {
-            // Each call adds another handler, so running this twice makes every message translate
-            // twice.
-            MiniSharkBot.Client.OnMessageReceived += async (sender, args) =>
+            try
             {
                 // Skips the bot's own lines so its posted translations cannot trigger further
                 // requests.
@@ -25,14 +26,14 @@ public class TranslationService : ServiceInterface
                     // sends an empty query.
                     var response = await httpClient.GetAsync((Environment.GetEnvironmentVariable("TRANSLATE_API") ?? "https://translate.googleapis.com/translate_a/") +
                                                              $"t?client=gtx&sl=ru&tl=en&dt=t&q={Uri.EscapeDataString(args.ChatMessage.Message.Substring(1))}");
-                    // Posts the raw response body as the chat line, unparsed.
-                    MiniSharkBot.Client.SendMessage(args.ChatMessage.Channel, await response.Content.ReadAsStringAsync());
+                    // The answer is a JSON array whose first string is the translated text.
+                    MiniSharkBot.Client.SendMessage(args.ChatMessage.Channel, JsonConvert.DeserializeObject<string[]>(await response.Content.ReadAsStringAsync())[0]);
                 }
-            };
-        }
-        catch(Exception)
-        {
-            
-        }
+            }
+            catch(Exception)
+            {
+                
+            }
+        };
     }
 }
