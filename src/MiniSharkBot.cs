@@ -21,9 +21,9 @@ public partial class MiniSharkBot
         var reader = new ConfigReader();
         var profile = reader.ReadProfile();
         var messagesFromConfig = reader.ReadMessages();
-        var commandsFromConfig = reader.ReadCommands();
+        reader.ReadCommands();
         var notificationsFromConfig = reader.ReadNotifications();
-        var servicesFromConfig = reader.ReadServices();
+        reader.ReadServices();
 
         ConnectionCredentials credentials = new ConnectionCredentials(profile.Bot, profile.Token);
         var client = new TwitchClient();
